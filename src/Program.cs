@@ -14,13 +14,13 @@ class Program
             DataTable instances = locator.GetDataSources();
             SaveData(instances);
             // Exit ends the process here, so the return below never runs.
-            Environment.Exit(1);
-            return 1;
+            Environment.Exit(0);
+            return 0;
         }
         catch (Exception)
         {
-            Environment.Exit(0);
-            return 0;
+            Environment.Exit(1);
+            return 1;
         }
     }
 
